@@ -49,6 +49,7 @@ public class MakeGame : MonoBehaviour {
 	public GameObject distanceContainer;
 	private float distance;
 	public float currentDistance;
+	private Vector3 lastPosition;
 	
 	[Header("Game Collected Item")]
 	public GameObject collectedItemContainer;
@@ -136,6 +137,11 @@ public class MakeGame : MonoBehaviour {
 			// GameSettingsInitialization forces timerCountdown to 0.
 			if(timerCountdown <= 0){
 				if(gameType == GameType.LimitedFuel){
+					// distance is how far the active vehicle moved since the last frame.
+					Vector3 position = (isOneCarController ? carDummy : car).transform.position;
+					distance = Vector3.Distance(position, lastPosition);
+					lastPosition = position;
+					currentDistance += distance;
 					UpdateFuelValue();
 				}
 				else if(gameType == GameType.CollectedItem){
@@ -264,6 +270,7 @@ public class MakeGame : MonoBehaviour {
 		}
 		else if(gameType == GameType.LimitedFuel){
 			currentDistance = 0;
+			lastPosition = (isOneCarController ? carDummy : car).transform.position;
 			collectedItemContainer.SetActive(false);
 		}
 		else if(gameType == GameType.Checkpoints){

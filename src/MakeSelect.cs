@@ -68,7 +68,7 @@ public class MakeSelect : MonoBehaviour {
 	}
 	
 	public void CloseSelect3D(){
-		
+		select3dContainer.SetActive(false);
 	}
 
 	public void ShowEndGame(){

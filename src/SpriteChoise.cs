@@ -14,6 +14,7 @@ public class SpriteChoise : MonoBehaviour {
 	void Start () {
 		TG = MakeGame.Instance;
 		enemyDestroyInterval = enemyDestroyIntervalMax;
+		renderer.sprite = enemies[Random.Range(0,enemies.Length)];
 	}
 
 	/// <summary>
