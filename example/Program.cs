@@ -43,7 +43,7 @@ public static class Program {
 				Engine.Frame(Scene.Step);
 				break;
 			case "pickup":
-				GameObject item = Engine.objects.FirstOrDefault(o => o.activeSelf && o.GetComponent<PickUpItem>() != null);
+				GameObject item = Scene.Shown<PickUpItem>().FirstOrDefault();
 				if (item && vehicle) {
 					item.SendMessage("OnTriggerEnter", vehicle.GetComponent<Collider>());
 				}
@@ -67,7 +67,7 @@ public static class Program {
 		string screen = select.selectContainer.activeSelf ? "select" : select.gameContainer.activeSelf ? "game" : "end";
 		string countdown = game.countdownSprite.gameObject.activeSelf ? game.countdownSprite.sprite2D?.name : "-";
 		int cans = game.fuelCountUI.Count(can => can.sprite2D == game.fuel_On);
-		int enemies = Engine.objects.Count(o => o.activeSelf && o.GetComponent<SpriteChoise>() != null);
+		int enemies = Scene.Shown<SpriteChoise>().Length;
 		return $"{screen} | preview {select.itemIndex} | countdown {countdown} | timer {game.timerDecreaseLabel.text} up {game.timerIncreaseLabel.text}"
 			+ $" | distance {game.distanceLabel.text} | fuel {game.fuelSlider.value:0.00} cans {cans} | count {best.countLabel.text} score {best.scoreLabel.text}"
 			+ $" | best {best.bestLabel.text} | currency {PlayerPrefs.GetInt("Currency")} | enemies {enemies} | inside camera {game.cameraIsInside}";

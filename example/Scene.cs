@@ -118,6 +118,13 @@ public static class Scene {
 		}
 	}
 
+	/// <summary>
+	/// The shown objects that carry a T.
+	/// </summary>
+	public static GameObject[] Shown<T>() {
+		return Engine.objects.Where(o => o.activeSelf && o.GetComponent<T>() != null).ToArray();
+	}
+
 	static GameObject Make(string name, bool active = true) {
 		GameObject gameObject = new GameObject(name);
 		gameObject.SetActive(active);

@@ -29,10 +29,6 @@ public class GameTests {
 		}
 	}
 
-	static GameObject[] Shown<T>() {
-		return Engine.objects.Where(o => o.activeSelf && o.GetComponent<T>() != null).ToArray();
-	}
-
 	[Fact]
 	public void J1_SelectCyclesPreviewsAndWraps() {
 		Scene.Build(MakeGame.GameType.CollectedItem, MakeGame.SpaceType.space3D);
@@ -139,7 +135,7 @@ public class GameTests {
 	[Fact]
 	public void J7_PickupsAnimateAndOnlyThePlayerCollects() {
 		MakeGame game = Round(MakeGame.GameType.CollectedItem);
-		GameObject[] items = Shown<PickUpItem>();
+		GameObject[] items = Scene.Shown<PickUpItem>();
 		Assert.Equal(3, items.Length);
 		Assert.NotEqual(0f, items[0].transform.eulerAngles.y);
 		Assert.True(items[1].transform.position.y > 0f);
@@ -151,17 +147,17 @@ public class GameTests {
 		Assert.True(items[0].activeSelf);
 		Play("pickup", "pickup", "pickup");
 		Assert.Equal(3, game.countPickUpItems);
-		Assert.Empty(Shown<PickUpItem>());
+		Assert.Empty(Scene.Shown<PickUpItem>());
 		Assert.Equal(3, output.ToString().Split('\n').Count(line => line == "sound: pickup"));
 		Play("wait 5.1");
-		Assert.Equal(items.Take(2), Shown<PickUpItem>());
+		Assert.Equal(items.Take(2), Scene.Shown<PickUpItem>());
 	}
 
 	[Fact]
 	public void J8_EnemiesSpawnAndExpireWithoutTakingTheScoreBelowZero() {
 		MakeGame game = Round(MakeGame.GameType.CollectedItem);
 		Play("pickup", "wait 0.1");
-		GameObject enemy = Assert.Single(Shown<SpriteChoise>());
+		GameObject enemy = Assert.Single(Scene.Shown<SpriteChoise>());
 		Assert.Contains(enemy.GetComponent<SpriteRenderer>().sprite, enemy.GetComponent<SpriteChoise>().enemies);
 		Play("wait 5");
 		Assert.False(enemy);
