@@ -21,21 +21,9 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Frame(float seconds) {
 			Time.deltaTime = seconds * Time.timeScale;
-			foreach (MonoBehaviour behaviour in Behaviours()) {
-				if (behaviour.gameObject.activeSelf && awoken.Add(behaviour)) {
-					Call(behaviour, "Awake");
-				}
-			}
-			foreach (MonoBehaviour behaviour in Behaviours()) {
-				if (behaviour.gameObject.activeSelf && behaviour.enabled && started.Add(behaviour)) {
-					Call(behaviour, "Start");
-				}
-			}
-			foreach (MonoBehaviour behaviour in Behaviours()) {
-				if (behaviour.gameObject.activeSelf && behaviour.enabled && started.Contains(behaviour)) {
-					Call(behaviour, "Update");
-				}
-			}
+			Run("Awake", behaviour => awoken.Add(behaviour));
+			Run("Start", behaviour => behaviour.enabled && started.Add(behaviour));
+			Run("Update", behaviour => behaviour.enabled && started.Contains(behaviour));
 			foreach (Object gone in destroyed) {
 				gone.isDestroyed = true;
 				objects.Remove(gone as GameObject);
@@ -54,8 +42,15 @@ namespace UnityEngine {
 			Time.timeScale = 1f;
 		}
 
-		static List<MonoBehaviour> Behaviours() {
-			return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+		/// <summary>
+		/// Calls the method on each behaviour of an active object that is due for it.
+		/// </summary>
+		static void Run(string method, Func<MonoBehaviour, bool> due) {
+			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList()) {
+				if (behaviour.gameObject.activeSelf && due(behaviour)) {
+					Call(behaviour, method);
+				}
+			}
 		}
 
 		internal static void Call(object target, string method, params object[] args) {
