@@ -275,6 +275,7 @@ public class MakeGame : MonoBehaviour {
 		}
 		else if(gameType == GameType.Checkpoints){
 			nextCheckpointIndex = 0;
+			timeInSeconds = isIncraseTimer ? 0f : timeToGameOver;
 			
 			if(checkpoints.Length > 0){
 				nextCheckpoint = checkpoints[nextCheckpointIndex];

@@ -15,7 +15,7 @@ public class PickUpItem : MonoBehaviour {
 	public bool isMoved;
 	public float speedMove;
 	
-	Vector3 direction;
+	Vector3 direction = Vector3.up;
 
 	public float minHeight;
 	public float maxHeight;
@@ -39,7 +39,7 @@ public class PickUpItem : MonoBehaviour {
 		}
 		else{
 			if(isMoved){
-				// direction changes only at the bounds and starts as zero.
+				// direction changes only at the bounds and starts upward.
 				if(transform.localPosition.y <= minHeight){
 					direction = Vector3.up;
 				}

@@ -130,6 +130,8 @@ public class GameTests {
 		Assert.True(MakeSelect.Instance.gameContainer.activeSelf);
 		Play("checkpoint 2");
 		Assert.True(MakeSelect.Instance.endGameContainer.activeSelf);
+		Play("menu", "load", "wait 1.5");
+		Assert.Equal("00:01", game.timerIncreaseLabel.text);
 	}
 
 	[Fact]
