@@ -61,7 +61,7 @@ public class MakeGame : MonoBehaviour {
 	public GameObject []checkpoints;
 	public GameObject nextCheckpoint;
 	public int nextCheckpointIndex;
-	private int coutCheckPoints;
+	private int countCheckPoints;
 	[Header("Arrow Pointer")]
 	public Transform ArrowPointer;
 	public UILabel distanceLabel;
@@ -359,7 +359,7 @@ public class MakeGame : MonoBehaviour {
 				nextCheckpoint = checkpoints[nextCheckpointIndex];
 				currentCheckpoint.SetActive(false);
 				nextCheckpoint.SetActive(true);
-				coutCheckPoints ++;
+				countCheckPoints ++;
 			}
 			else if(nextCheckpointIndex == checkpoints.Length-1){
 				GameOver();
